@@ -1,0 +1,108 @@
+using UnityEngine;
+using UnityEngine.Animations.Rigging;
+
+/// <summary>
+/// Clamps the bend of a two-bone chain after animation has been evaluated. Each limit vector is
+/// read per component: x bounds the angle in degrees between the two segments, y and z bound
+/// further checks.
+/// </summary>
+public class TwoBoneIKLimit : MonoBehaviour
+{
+    public Transform body;
+    public Transform bone1;
+    public Transform bone2;
+    public Vector3 minAngleBone1;
+    public Vector3 maxAngleBone1;
+    public Vector3 minAngleBone2;
+    public Vector3 maxAngleBone2;
+
+    TwoBoneIKConstraint _twoBoneIK;
+    // Start is called before the first frame update
+    void Start()
+    {
+        _twoBoneIK = GetComponent<TwoBoneIKConstraint>();
+    }
+
+    /// <summary>
+    /// Runs in LateUpdate so the clamp is applied to the pose the animation and rig produced this
+    /// frame.
+    /// </summary>
+    void LateUpdate()
+    {
+        // Segment vectors are in world space despite the names; each is the offset from one joint
+        // to the next.
+        Vector3 localPoleBone1 = bone1.position - body.position;
+        Vector3 localPoleBone2 = bone2.position - bone1.position;
+        Vector3 localReverseEndEffectorBone2 = - localPoleBone2;
+        // Vector3.Angle returns 0 to 180 degrees, so limits outside that range never trigger on x.
+        float angleBetweenPoleBone1 = Vector3.Angle(localPoleBone1, localPoleBone2);
+        float angleBetweenPoleBone2 = Vector3.Angle(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position);
+        if(angleBetweenPoleBone1 < minAngleBone1.x)
+        {
+            // When the two segments are parallel the cross product is zero, so the axis has no
+            // direction.
+            var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
+            bone1.rotation = Quaternion.AngleAxis(minAngleBone1.x, axisLimit) * (bone1.rotation * Quaternion.Inverse(_twoBoneIK.data.mid.rotation));
+        }
+        else if(angleBetweenPoleBone1 > maxAngleBone1.x)
+        {
+            var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
+            bone1.rotation = Quaternion.AngleAxis(maxAngleBone1.x, axisLimit) * (bone1.rotation * Quaternion.Inverse(_twoBoneIK.data.mid.rotation));
+        }
+
+        if(angleBetweenPoleBone2 < minAngleBone2.x)
+        {
+            var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
+            bone2.rotation = Quaternion.AngleAxis(minAngleBone2.x, axisLimit) * (bone2.rotation * Quaternion.Inverse(_twoBoneIK.data.tip.rotation));
+        }
+        else if( angleBetweenPoleBone2 > maxAngleBone2.x)
+        {
+            var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
+            bone2.rotation = Quaternion.AngleAxis(maxAngleBone2.x, axisLimit) * (bone2.rotation * Quaternion.Inverse(_twoBoneIK.data.tip.rotation));
+        }
+
+        // Tangent grows without bound near 90 degrees, so these vectors can become very large
+        // there and flip sign past it; the y and z checks below compare against this value, not an
+        // angle.
+        Vector3 localRotBone1 = localPoleBone1.normalized * Mathf.Tan(Mathf.Deg2Rad * angleBetweenPoleBone1) * localPoleBone1.magnitude;
+        Vector3 localRotBone2 = localPoleBone2.normalized * Mathf.Tan(Mathf.Deg2Rad * angleBetweenPoleBone2) * localPoleBone2.magnitude;
+
+        // Angles and the segment vectors above are measured once, before any rotation in this
+        // method, so later checks use the pre-clamp pose.
+        if(localRotBone1.x < minAngleBone1.y)
+        {
+            var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
+            body.rotation = Quaternion.AngleAxis(minAngleBone1.y, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+        }
+        else if(localRotBone1.x > maxAngleBone1.y)
+        {
+            var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
+            body.rotation = Quaternion.AngleAxis(maxAngleBone1.y, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+        }
+
+        if(localRotBone1.y < minAngleBone1.z)
+        {
+            var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
+            body.rotation = Quaternion.AngleAxis(minAngleBone1.z, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+        }
+        else if(localRotBone1.y > maxAngleBone1.z)
+        {
+            var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
+            body.rotation = Quaternion.AngleAxis(maxAngleBone1.z, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+        }  
+
+        // This branch rotates bone1, not bone2, and can overwrite the rotation set by the earlier
+        // bone1 clamp.
+        if(localRotBone2.y < minAngleBone2.z)
+        {
+            var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
+            bone1.rotation = Quaternion.AngleAxis(minAngleBone2.z, axisLimit) * (bone1.rotation * Quaternion.Inverse(bone2.rotation));
+        }
+        else if(localRotBone2.y > maxAngleBone2.z)
+        {
+            var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
+            bone1.rotation = Quaternion.AngleAxis(maxAngleBone2.z, axisLimit) * (bone1.rotation * Quaternion.Inverse(bone2.rotation));
+        }
+
+    }
+}
