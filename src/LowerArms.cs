@@ -65,8 +65,8 @@ public class LowerArms : MonoBehaviour
         float angle_R_T = Vector3.Angle(-Torzo_BONES.up, transversalLowerArm_R_S);
         float angle_L_T = Vector3.Angle(-Torzo_BONES.up, transversalLowerArm_L_S);
 
-        uhelLoweArm_L_T_Text.text = angle_R_T.ToString("F0") + "°";
-        uhelLoweArm_R_T_Text.text = angle_L_T.ToString("F0") + "°";
+        uhelLoweArm_L_T_Text.text = angle_L_T.ToString("F0") + "°";
+        uhelLoweArm_R_T_Text.text = angle_R_T.ToString("F0") + "°";
 
         Debug.DrawLine(lowerArm_R.position, lowerArm_R.position + (transversalLowerArm_R_S * 0.5f), Color.blue);
         Debug.DrawLine(lowerArm_L.position, lowerArm_L.transform.position + (transversalLowerArm_L_S * 0.5f), Color.blue);
@@ -83,7 +83,7 @@ public class LowerArms : MonoBehaviour
             LowerArm_L_S.color = Color.red;
             LowerArm_L_T.color = Color.red;
         }
-        else if (angle_L_S >= 60 || angle_R_T >= 45)
+        else if (angle_L_S >= 60 || angle_L_T >= 45)
         {
             someRenderer_2.material.color = Color.yellow;
             LowerArm_L_F.color = Color.yellow;
@@ -105,7 +105,7 @@ public class LowerArms : MonoBehaviour
             LowerArm_R_S.color = Color.red;
             LowerArm_R_T.color = Color.red;
         }
-        else if (angle_R_S >= 60 || angle_L_T >= 45)
+        else if (angle_R_S >= 60 || angle_R_T >= 45)
         {
             someRenderer_3.material.color = Color.yellow;
             LowerArm_R_F.color = Color.yellow;

@@ -47,6 +47,7 @@ public class ParseCSV : MonoBehaviour
         // frameCount.
         lines = csvFile.Split('\n');
         frameCount = lines.Length;
+        ReadPoints();
 
         trackingPointsParent = GameObject.Find("Tracking Points");
         trackingPointsParent.transform.position = new Vector3(0, 0, 0);

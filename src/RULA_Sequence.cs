@@ -1056,7 +1056,7 @@ public class RULA_Sequence : MonoBehaviour
             S4_1.SetActive(false);
             S4_2.SetActive(true);
         }
-        else if (wrist_R_RULAscore[0] == 1 || wrist_L_RULAscore[0] == 1)
+        else if (wristTwist_R_RULAscore[0] == 1 || wristTwist_L_RULAscore[0] == 1)
         {
             S4_1.SetActive(true);
             S4_2.SetActive(false);
@@ -1240,8 +1240,8 @@ public class RULA_Sequence : MonoBehaviour
 
     /// <summary>
     /// Looks up the wrist/arm posture score. Valid ranges are upper arm 1..6, lower arm 1..3, wrist
-    /// 1..4 and wrist twist 1..2. Any zero returns 0, and values past these ranges throw
-    /// IndexOutOfRangeException. Example: upper arm 3, lower arm 2, wrist 1 and twist 2 read
+    /// 1..5 (clamped to 4) and wrist twist 1..2. Any zero returns 0, and other values past these
+    /// ranges throw IndexOutOfRangeException. Example: upper arm 3, lower arm 2, wrist 1 and twist 2 read
     /// tableA[2,1,0,1] = 4.
     /// </summary>
     public static int TableA(int upperArm_RULAscore, int lowerArm_RULAscore, int wrist_RULAscore, int wristTwist_RULAscore)
@@ -1251,6 +1251,13 @@ public class RULA_Sequence : MonoBehaviour
         if (upperArm_RULAscore == 0 || lowerArm_RULAscore == 0 || wrist_RULAscore == 0 || wristTwist_RULAscore == 0)
         {
             return 0;
+        }
+
+        // A wrist position of 4 plus the bent wrist +1 reaches 5, but the table has four wrist
+        // columns.
+        if (wrist_RULAscore > 4)
+        {
+            wrist_RULAscore = 4;
         }
 
         // Scores are 1-based and array indices 0-based.
