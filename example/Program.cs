@@ -18,17 +18,30 @@ public static class Host
     public static SampleScene scene;
     public static string sceneName;
     static MenuScript menu;
+    static bool built;
 
     public static void Main() => Run();
 
-    /// <summary>Starts in the menu and runs the commands read from standard input until quit.</summary>
+    /// <summary>Starts in the menu and runs the typed commands.</summary>
     public static void Run()
     {
         SceneManager.sceneBuilder = Build;
         SceneManager.LoadScene("Menu");
-        string line;
-        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        Commands();
+    }
+
+    /// <summary>Runs the commands read from standard input until quit or its end.</summary>
+    public static void Commands()
+    {
+        while (true)
+        {
+            // A scene just built shows its first frame before the user can act on it.
+            if (built) Frames(1);
+            built = false;
+            string line = Console.ReadLine();
+            if (line == null || line.Trim() == "quit") return;
             Execute(line.Trim());
+        }
     }
 
     static void Build(string name)
@@ -39,6 +52,7 @@ public static class Host
         if (name == "Menu") menu = new GameObject("MenuButton").AddComponent<MenuScript>();
         else if (name == "SampleScene") scene = new SampleScene();
         Console.WriteLine("scene: " + name);
+        built = true;
     }
 
     public static void Frames(int count)

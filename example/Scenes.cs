@@ -220,6 +220,7 @@ public class SampleScene
     {
         var t = Make(name, mainCanvas.transform).AddComponent<TMP_Text>();
         t.text = text;
+        shared[name] = t;
         return t;
     }
 
