@@ -40,7 +40,14 @@ public static class Host
             built = false;
             string line = Console.ReadLine();
             if (line == null || line.Trim() == "quit") return;
-            Execute(line.Trim());
+            // As the engine does, an exception in an event is logged and the program goes on.
+            try { Execute(line.Trim()); }
+            catch (FormatException) { Console.WriteLine("unknown command: " + line); }
+            catch (Exception e)
+            {
+                var error = e.InnerException ?? e;
+                Console.WriteLine($"Exception: {error.GetType().Name}: {error.Message}");
+            }
         }
     }
 

@@ -79,6 +79,14 @@ static class Recording
         return path;
     }
 
+    /// <summary>The standing figure with the root moved right one centimetre a row.</summary>
+    public static string RootAtRowCentimetres(int rows) => Write(rows, row =>
+    {
+        var pose = Standing();
+        pose["Root"] = new Vector3(row, 100, 0);
+        return pose;
+    });
+
     /// <summary>The standing figure with some points moved.</summary>
     public static string Pose(int rows, params (string point, Vector3 at)[] moved) => Write(rows, _ =>
     {

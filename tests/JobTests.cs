@@ -78,12 +78,7 @@ public class JobTests
     [Fact]
     public void NextPrevAndStopMoveTheFrameAndThePoints()
     {
-        var path = Recording.Write(40, row =>
-        {
-            var pose = Recording.Standing();
-            pose["Root"] = new Vector3(row, 100, 0);
-            return pose;
-        });
+        var path = Recording.RootAtRowCentimetres(40);
         Run("menu", "load", path, "next");
         Assert.Equal("10/42", Text("Frame Counter"));
         // Frame n is read from the line after the header's n-th, the row numbered n.

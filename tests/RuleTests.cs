@@ -95,12 +95,7 @@ public class RuleTests
     [Fact]
     public void StepPastTheLastRowKeepsThePointsAndLogsAnError()
     {
-        var path = Recording.Write(12, row =>
-        {
-            var pose = Recording.Standing();
-            pose["Root"] = new Vector3(row, 100, 0);
-            return pose;
-        });
+        var path = Recording.RootAtRowCentimetres(12);
         Run("menu", "load", path, "next");
         var output = Type("next");
         Assert.Contains("Frame number exceeds available rows in CSV!", output);
