@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    public enum PrimitiveType { Sphere }
 
     public class Object
     {

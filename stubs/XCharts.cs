@@ -19,7 +19,7 @@ namespace XCharts.Runtime
 
     public class Axis : MainComponent
     {
-        public enum AxisType { Value, Category, Log, Time }
+        public enum AxisType { Value }
         public AxisType type;
         public double ceilRate;
         public int splitNumber;
