@@ -154,8 +154,10 @@ public class SampleScene
 
         var angles = Make("Angles", figure);
         var torsoBone = torso2.transform;
+        // Head's F labels show the neck's flexion (the sheet's side views) and its S label the side
+        // bend; RULA and the chart read the flexion as angleHead_S and the side bend as angleHead_F.
         Fill(Set(angles.AddComponent<Head>(), ("head_BONE", headBone.transform), ("Torzo_BONE", torsoBone), ("head", head),
-            ("uhelHead_F_Text_1", "angleHead_F"), ("uhelHead_S_Text", "angleHead_S"), ("uhelHead_T_Text", "angleHead_T")), mainCanvas);
+            ("uhelHead_F_Text_1", "angleHead_S"), ("uhelHead_S_Text", "angleHead_F"), ("uhelHead_T_Text", "angleHead_T")), mainCanvas);
         Fill(Set(angles.AddComponent<Torso>(), ("torzo_BONE", torsoBone), ("FIGURE", figure), ("torzo", torso),
             ("angleTorzo_F_T", "angleTorso_F"), ("angleTorzo_S_T_L", "angleTorso_S"), ("angleTorzo_T_T", "angleTorso_T")), mainCanvas);
         Fill(Set(angles.AddComponent<UpperArms>(), ("Torzo_BONE", torsoBone),

@@ -131,11 +131,17 @@ public class JobTests
         Assert.Equal("2", Text("upperArm_R_RULAscore_Text"));
         Assert.Equal("4", Text("postureA_SHEET"));
         Assert.Equal("5", Text("wristArmScore_SHEET"));
-        // Neck 1 + bend 1, trunk 1, the unsupported right leg 2: table B 2, plus force 2 = 4.
+        // Neck 1, trunk 1, the unsupported right leg 2: table B 2, plus force 2 = 4.
         Assert.Equal("4", Text("neckTrunkLegScore_SHEET"));
         Assert.Equal("5", Text("RULAScore_Text"));
         Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Text("date"));
         Assert.All(new[] { "S1a_1", "S3_3", "S3a_1", "S4_2", "S6_1", "S14_3", "S11_1" }, m => Assert.True(Marker(m), m));
+
+        // The head flexed about 30 degrees past the upright trunk, with no side bend: neck 3.
+        Run("menu", "load", Recording.Pose(10, ("Head", new Vector3(0, 157.5f, 10.2f))), "frames 1");
+        Assert.Equal("3", Text("head_RULAscore_Text"));
+        Assert.True(Marker("S9_3"));
+        Assert.False(Marker("S9a_2"));
     }
 
     [Fact]
