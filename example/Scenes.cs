@@ -8,9 +8,9 @@ using UnityEngine.Animations.Rigging;
 using UnityEngine.UI;
 
 /// <summary>
-/// The engine's part: builds the two scenes in code, wired as the engine's inspector would.
-/// "Menu" holds the menu button; "SampleScene" holds the player, the figure, the angle scripts,
-/// the RULA assessment, the chart and the layout managers.
+/// The engine's part: builds "SampleScene" in code, wired as the engine's inspector would: the
+/// player, the figure, the angle scripts, the RULA assessment, the chart and the layout managers.
+/// The "Menu" scene, its one button, is built by Host.Build.
 /// </summary>
 public class SampleScene
 {
@@ -48,11 +48,6 @@ public class SampleScene
     public Reset reset;
     public TwoBoneIKLimit ikLimit;
     public readonly Dictionary<string, GameObject> parts = new Dictionary<string, GameObject>();
-
-    public static void BuildMenu()
-    {
-        new GameObject("MenuButton").AddComponent<MenuScript>();
-    }
 
     public SampleScene()
     {
