@@ -226,16 +226,12 @@ public class MyChart : MonoBehaviour
     }
 
     /// <summary>
-    /// ClearData runs frameCount/60 times; with fewer than 60 frames the loop body never runs and
-    /// nothing is cleared.
+    /// Empties every series, whatever the recording's length.
     /// </summary>
     public void CClearChart()
     {
         var chart = gameObject.GetComponent<LineChart>();
-        for(int i = 0; i<ParseCSV.frameCount/60; i++)
-        {
-            chart.ClearData();
-        }
+        chart.ClearData();
     }
 
     /// <summary>
@@ -323,6 +319,13 @@ public class MyChart : MonoBehaviour
                             // ToString uses the current culture, so the decimal mark can be a
                             // comma on some systems.
                             serieValues += chart.series[j].data[i].data[a].ToString();
+                            serieValues += dataSparator;
+                        }
+                    }
+                    else if (chart.series[j].dataCount > 0)
+                    {
+                        for (int a = 0; a < chart.series[j].data[0].data.Count; a++)
+                        {
                             serieValues += dataSparator;
                         }
                     }

@@ -120,8 +120,9 @@ public class ParseCSV : MonoBehaviour
 
 
 
-            // Six columns per point; column i is not read. E.g. i = 12 drives child 2.
-            for (int i = 0; i < values.Length; i += 6)
+            // Six columns per point; column i is not read. E.g. i = 12 drives child 2. A line too
+            // short for a point, such as the empty one after a trailing newline, moves nothing.
+            for (int i = 0; i + 6 < values.Length; i += 6)
             {
                 int pointIndex = i / 6;
                 if (pointIndex >= trackingPointsParent.transform.childCount)
@@ -132,24 +133,28 @@ public class ParseCSV : MonoBehaviour
                 // Set the rotation of the point
                 float x;
                 // Each axis is set alone, so an unparseable field keeps its old angle. Columns
-                // i+1..i+3 feed X, Z, Y.
+                // i+1..i+3 feed X, Z, Y. The angles are kept as read, since reading them back from
+                // the rotation can give another triple (X 120 reads back as X 60).
+                Vector3 angles = pointTransform.rotation.eulerAngles;
                 if (TryParseFloat(values[i + 1], out x))
                 {
-                    pointTransform.rotation = Quaternion.Euler(x, pointTransform.rotation.eulerAngles.y, pointTransform.rotation.eulerAngles.z);
+                    angles.x = x;
+                    pointTransform.rotation = Quaternion.Euler(x, angles.y, angles.z);
 
                 }
 
                 float z;
                 if (TryParseFloat(values[i + 2], out z))
                 {
-                    pointTransform.rotation = Quaternion.Euler(pointTransform.rotation.eulerAngles.x, pointTransform.rotation.eulerAngles.y, z);
+                    angles.z = z;
+                    pointTransform.rotation = Quaternion.Euler(angles.x, angles.y, z);
 
                 }
 
                 float y;
                 if (TryParseFloat(values[i + 3], out y))
                 {
-                    pointTransform.rotation = Quaternion.Euler(pointTransform.rotation.eulerAngles.x, y, pointTransform.rotation.eulerAngles.z);
+                    pointTransform.rotation = Quaternion.Euler(angles.x, y, angles.z);
 
                 }
 
@@ -291,6 +296,7 @@ public class ParseCSV : MonoBehaviour
                 {
                     frame = 0;
                     chart.CClearChart();
+                    accumulatedTime -= (1f / FPSDefaultValue.FPS_int);
                 }
                 else if (frame >= (frameCount - 5) && loopEnabled == false)
                 {
@@ -304,8 +310,8 @@ public class ParseCSV : MonoBehaviour
 
                     frame += 1;
 
-                    // Time is consumed only when a frame is drawn, so after a restart or Stop the
-                    // loop draws before exiting.
+                    // Time is consumed when a frame is drawn or the loop restarts, so after Stop
+                    // the loop draws before exiting.
                     accumulatedTime -= (1f / FPSDefaultValue.FPS_int);
                 }
 

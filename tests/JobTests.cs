@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using XCharts.Runtime;
 using Xunit;
@@ -73,6 +74,10 @@ public class JobTests
         Assert.InRange(ParseCSV.frame, 1, 20);
         // The loop cleared the points of frames 0 and 60; frame 0 added one again.
         Assert.All(Scene.chart.GetComponent<LineChart>().series, s => Assert.Equal(1, s.dataCount));
+
+        // A recording of five lines or fewer ends at once; looping it goes on without freezing.
+        var shortLoop = Task.Run(() => Run("menu", "load", Recording.Write(3), "fps 60", "frames 1", "replay", "play", "frames 5"));
+        Assert.True(shortLoop.Wait(10000), "playback froze");
     }
 
     [Fact]
@@ -89,6 +94,11 @@ public class JobTests
         Type("stop");
         Assert.Equal(36, ParseCSV.frame);
         Assert.Equal(0.36f, Point("Root").position.x, 4);
+
+        // Ten rows and a trailing newline: the step lands on the empty last line.
+        var output = Run("menu", "load", Recording.RootAtRowCentimetres(10), "next");
+        Assert.DoesNotContain("Exception", output);
+        Assert.Equal("10/12", Text("Frame Counter"));
     }
 
     [Fact]
