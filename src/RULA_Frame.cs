@@ -284,8 +284,9 @@ public class RULA_Frame : MonoBehaviour
 
         #region ARM GROUP A TABLE CALCULATION
         // The worse side decides. Each part's left and right sums are compared and the larger
-        // feeds the table, e.g. left 2 and right 3 gives 3.
-        upperArm_RULAscore = Math.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum());
+        // feeds the table, e.g. left 2 and right 3 gives 3. A supported arm in the lowest band
+        // sums to 0, but the upper arm scores at least 1.
+        upperArm_RULAscore = Math.Max(1, Math.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum()));
         lowerArm_RULAscore = Math.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum());
         wrist_RULAscore = Math.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum());
         wristTwist_RULAscore = Math.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum());
@@ -315,7 +316,7 @@ public class RULA_Frame : MonoBehaviour
         int tableB = TableB(head_RULAscore.Sum(), trunk_RULAscore.Sum(), Math.Max(leg_L_RULAscore[0], leg_R_RULAscore[0]));
 
 
-        // Same as arm side: up to 2 + 1 + 3 = 6 here, and TableC clamps anything above 7.
+        // Same as arm side: up to 9 + 1 + 3 = 13 here, and TableC clamps anything above 7.
         neckTrunkLegScore = tableB + muscleUse_B_RULAscore[0] + forceLoad_B_RULAscore[0];
         #endregion
 
@@ -335,7 +336,7 @@ public class RULA_Frame : MonoBehaviour
 
         // These recompute the same maxima as the table inputs above. Keep both in step so the
         // sheet matches the score.
-        upperArmScore_SHEET.text = Math.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum()).ToString();
+        upperArmScore_SHEET.text = Math.Max(1, Math.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum())).ToString();
         lowerArmScore_SHEET.text = Math.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum()).ToString();
         wristTwistScore_SHEET.text = Math.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum()).ToString();
         wristScore_SHEET.text = Math.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum()).ToString();
@@ -481,10 +482,14 @@ public class RULA_Frame : MonoBehaviour
     void AdbuctedUpperArms()
     {
         #region ABDUCTED UPPER ARM (L)
-        // Abduction is read from the frontal angle: 60 or more adds 1 in slot 1.
+        // Abduction is read from the frontal angle: 60 or more adds 1 in slot 1, less clears it.
         if (angleToInt(angleUpperArm_L_F.text) >= 60)
         {
             upperArm_L_RULAscore[1] = 1;
+        }
+        else
+        {
+            upperArm_L_RULAscore[1] = 0;
         }
         #endregion
 
@@ -493,11 +498,19 @@ public class RULA_Frame : MonoBehaviour
         {
             upperArm_R_RULAscore[1] = 1;
         }
+        else
+        {
+            upperArm_R_RULAscore[1] = 0;
+        }
         #endregion
 
         if (upperArm_R_RULAscore[1] == 1 || upperArm_L_RULAscore[1] == 1)
         {
             S1a_2.SetActive(true);
+        }
+        else
+        {
+            S1a_2.SetActive(false);
         }
     }
 
@@ -574,11 +587,15 @@ public class RULA_Frame : MonoBehaviour
     {
         #region CROSSED MIDLINE LOWER ARM (L)
         // Crossing the midline is taken as a transverse angle of 45 or more and adds 1 in slot 1.
-        // Either side lights the same box.
+        // Either side lights the same box; it goes out when neither crosses.
         if (angleToInt(angleLowerArm_L_T.text) >= 45)
         {
             lowerArm_L_RULAscore[1] = 1;
             S2a_1.SetActive(true);
+        }
+        else
+        {
+            lowerArm_L_RULAscore[1] = 0;
         }
         #endregion
 
@@ -589,7 +606,16 @@ public class RULA_Frame : MonoBehaviour
             S2a_1.SetActive(true);
 
         }
+        else
+        {
+            lowerArm_R_RULAscore[1] = 0;
+        }
         #endregion
+
+        if (lowerArm_L_RULAscore[1] == 0 && lowerArm_R_RULAscore[1] == 0)
+        {
+            S2a_1.SetActive(false);
+        }
     }
 
     /// <summary>
@@ -634,22 +660,32 @@ public class RULA_Frame : MonoBehaviour
 
     void NeckTwist()
     {
-        // The transverse head angle adds 1 in slot 1 at 5 or more.
+        // The transverse head angle adds 1 in slot 1 at 5 or more; below that the slot is cleared.
         if (angleToInt(angleHead_T.text) >= 5)
         {
             head_RULAscore[1] = 1;
             S9a_1.SetActive(true);
         }
+        else
+        {
+            head_RULAscore[1] = 0;
+            S9a_1.SetActive(false);
+        }
     }
 
     void NeckBend()
     {
-        // The frontal head angle adds 1 in slot 2 at 5 or more.
+        // The frontal head angle adds 1 in slot 2 at 5 or more; below that the slot is cleared.
         if (angleToInt(angleHead_F.text) >= 5)
         {
             head_RULAscore[2] = 1;
             S9a_2.SetActive(true);
 
+        }
+        else
+        {
+            head_RULAscore[2] = 0;
+            S9a_2.SetActive(false);
         }
     }
 
@@ -695,21 +731,31 @@ public class RULA_Frame : MonoBehaviour
 
     void TrunkTwist()
     {
-        // Twist adds 1 at 10 degrees or more, a higher threshold than the neck's 5.
+        // Twist adds 1 at 10 degrees or more, a higher threshold than the neck's 5; less clears it.
         if (angleToInt(angleTorso_T.text) >= 10)
         {
             trunk_RULAscore[1] = 1;
             S10a_1.SetActive(true);
         }
+        else
+        {
+            trunk_RULAscore[1] = 0;
+            S10a_1.SetActive(false);
+        }
     }
 
     void TrunkBend()
     {
-        // The frontal torso angle adds 1 in slot 2 at 10 or more.
+        // The frontal torso angle adds 1 in slot 2 at 10 or more; below that the slot is cleared.
         if (angleToInt(angleTorso_F.text) >= 10)
         {
             trunk_RULAscore[2] = 1;
             S10a_2.SetActive(true);
+        }
+        else
+        {
+            trunk_RULAscore[2] = 0;
+            S10a_2.SetActive(false);
         }
     }
 
@@ -748,8 +794,8 @@ public class RULA_Frame : MonoBehaviour
     }
 
     /// <summary>
-    /// A supported arm subtracts 1 through slot 3. With a base score of 1 the sum becomes 0, and
-    /// TableA then returns 0.
+    /// A supported arm subtracts 1 through slot 3. With a base score of 1 the sum becomes 0, which
+    /// Update scores as 1.
     /// </summary>
     public void ArmSupported_L()
     {
@@ -1085,8 +1131,8 @@ public class RULA_Frame : MonoBehaviour
     }
 
     /// <summary>
-    /// Supported scores 1 and unsupported scores 2 on each side. If either leg is supported, S11_1
-    /// is lit instead of S11_2.
+    /// Supported scores 1 and unsupported scores 2 on each side. Only with both legs supported is
+    /// S11_1 lit instead of S11_2, as the worse leg is scored.
     /// </summary>
     public void LegSupported()
     {
@@ -1116,7 +1162,7 @@ public class RULA_Frame : MonoBehaviour
         }
         #endregion
 
-        if (legSupported_L.isOn == true || legSupported_R.isOn == true)
+        if (legSupported_L.isOn == true && legSupported_R.isOn == true)
         {
             S11_1.SetActive(true);
             S11_2.SetActive(false);
@@ -1136,8 +1182,7 @@ public class RULA_Frame : MonoBehaviour
     /// </summary>
     public static int TableA(int upperArm_L, int lowerArm_L, int wrist_L, int wristTwist_L)
     {
-        // A zero input returns 0 rather than indexing at -1. An upper arm that sums to 0 (score 1
-        // with the supported -1) ends here.
+        // A zero input returns 0 rather than indexing at -1.
         if (upperArm_L == 0 || lowerArm_L == 0 || wrist_L == 0 || wristTwist_L == 0)
         {
             return 0;
@@ -1209,12 +1254,12 @@ public class RULA_Frame : MonoBehaviour
 
         int[,,] table = new int[,,]
         {
-            { { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 } },
-            { { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 } },
-            { { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 } },
-            { { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 } },
-            { { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 } },
-            { { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 } }
+            { { 1, 3 }, { 2, 3 }, { 3, 4 }, { 5, 5 }, { 6, 6 }, { 7, 7 } },
+            { { 2, 3 }, { 2, 3 }, { 4, 5 }, { 5, 5 }, { 6, 7 }, { 7, 7 } },
+            { { 3, 3 }, { 3, 4 }, { 4, 5 }, { 5, 6 }, { 6, 7 }, { 7, 7 } },
+            { { 5, 5 }, { 5, 6 }, { 6, 7 }, { 7, 7 }, { 7, 7 }, { 8, 8 } },
+            { { 7, 7 }, { 7, 7 }, { 7, 8 }, { 8, 8 }, { 8, 8 }, { 8, 8 } },
+            { { 8, 8 }, { 8, 8 }, { 8, 8 }, { 8, 9 }, { 9, 9 }, { 9, 9 } }
         };
 
         return table[i, j, k];

@@ -267,8 +267,9 @@ public class RULA_Sequence : MonoBehaviour
         wrist_R_RULAscore_Text.text = (wrist_R_RULAscore.Sum() + wristTwist_R_RULAscore.Sum()).ToString();
         wrist_L_RULAscore_Text.text = (wrist_L_RULAscore.Sum() + wristTwist_L_RULAscore.Sum()).ToString();
 
-        // The worse side drives the lookup; e.g. left upper arm 2 and right 4 gives 4.
-        upperArm_RULAscore = Mathf.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum());
+        // The worse side drives the lookup; e.g. left upper arm 2 and right 4 gives 4. A supported
+        // arm in the lowest band sums to 0, but the upper arm scores at least 1.
+        upperArm_RULAscore = Mathf.Max(1, Mathf.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum()));
         lowerArm_RULAscore = Mathf.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum());
         wrist_RULAscore = Mathf.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum());
         wristTwist_RULAscore = Mathf.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum());
@@ -292,7 +293,7 @@ public class RULA_Sequence : MonoBehaviour
         int RULAScore = TableC(wristArmScore, neckTrunkLegScore);
         RULAScore_Text.text = RULAScore.ToString();
 
-        upperArmScore_SHEET.text = Mathf.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum()).ToString();
+        upperArmScore_SHEET.text = Mathf.Max(1, Mathf.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum())).ToString();
         lowerArmScore_SHEET.text = Mathf.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum()).ToString();
         wristTwistScore_SHEET.text = Mathf.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum()).ToString();
         wristScore_SHEET.text = Mathf.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum()).ToString();
@@ -888,7 +889,7 @@ public class RULA_Sequence : MonoBehaviour
 
     /// <summary>
     /// A supported arm subtracts 1 through slot 3. With an angle score of 1 and no other
-    /// adjustment, the upper arm sums to 0, and TableA then returns 0.
+    /// adjustment, the upper arm sums to 0, which Update scores as 1.
     /// </summary>
     public void ArmSupported_L()
     {
@@ -1202,8 +1203,8 @@ public class RULA_Sequence : MonoBehaviour
     }
 
     /// <summary>
-    /// A supported leg scores 1 and an unsupported one 2. S11_1 shows if either leg is supported,
-    /// even though Update scores the worse leg.
+    /// A supported leg scores 1 and an unsupported one 2. S11_1 shows only if both legs are
+    /// supported, as Update scores the worse leg.
     /// </summary>
     public void LegSupported()
     {
@@ -1225,7 +1226,7 @@ public class RULA_Sequence : MonoBehaviour
             leg_R_RULAscore[0] = 2;
         }
 
-        if (legSupported_L.isOn || legSupported_R.isOn)
+        if (legSupported_L.isOn && legSupported_R.isOn)
         {
             S11_1.SetActive(true);
             S11_2.SetActive(false);
@@ -1403,27 +1404,27 @@ public class RULA_Sequence : MonoBehaviour
         {
             // NECK 1
             {
-                { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }
+                { 1, 3 }, { 2, 3 }, { 3, 4 }, { 5, 5 }, { 6, 6 }, { 7, 7 }
             },
                 // NECK 2
                 {
-                { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }
+                { 2, 3 }, { 2, 3 }, { 4, 5 }, { 5, 5 }, { 6, 7 }, { 7, 7 }
             },
                 // NECK 3
                 {
-                { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }
+                { 3, 3 }, { 3, 4 }, { 4, 5 }, { 5, 6 }, { 6, 7 }, { 7, 7 }
             },
                 // NECK 4
                 {
-                { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }
+                { 5, 5 }, { 5, 6 }, { 6, 7 }, { 7, 7 }, { 7, 7 }, { 8, 8 }
             },
                 // NECK 5
                 {
-                { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }
+                { 7, 7 }, { 7, 7 }, { 7, 8 }, { 8, 8 }, { 8, 8 }, { 8, 8 }
             },
                 // NECK 6
                 {
-                { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }, { 1, 2 }
+                { 8, 8 }, { 8, 8 }, { 8, 8 }, { 8, 9 }, { 9, 9 }, { 9, 9 }
             }
         };
 

@@ -141,17 +141,34 @@ public class JobTests
         Assert.Equal("2", Text("upperArm_R_RULAscore_Text"));
         Assert.Equal("4", Text("postureA_SHEET"));
         Assert.Equal("5", Text("wristArmScore_SHEET"));
-        // Neck 1, trunk 1, the unsupported right leg 2: table B 2, plus force 2 = 4.
-        Assert.Equal("4", Text("neckTrunkLegScore_SHEET"));
-        Assert.Equal("5", Text("RULAScore_Text"));
+        // Neck 1, trunk 1, the unsupported right leg 2: table B 3, plus force 2 = 5.
+        Assert.Equal("5", Text("neckTrunkLegScore_SHEET"));
+        Assert.Equal("6", Text("RULAScore_Text"));
         Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Text("date"));
-        Assert.All(new[] { "S1a_1", "S3_3", "S3a_1", "S4_2", "S6_1", "S14_3", "S11_1" }, m => Assert.True(Marker(m), m));
+        Assert.All(new[] { "S1a_1", "S3_3", "S3a_1", "S4_2", "S6_1", "S14_3", "S11_2" }, m => Assert.True(Marker(m), m));
 
         // The head flexed about 30 degrees past the upright trunk, with no side bend: neck 3.
         Run("menu", "load", Recording.Pose(10, ("Head", new Vector3(0, 157.5f, 10.2f))), "frames 1");
         Assert.Equal("3", Text("head_RULAscore_Text"));
         Assert.True(Marker("S9_3"));
         Assert.False(Marker("S9a_2"));
+
+        // Both arms supported in the lowest band: the upper arm still scores 1.
+        Run("menu", "toggle armSupported_L on", "toggle armSupported_R on", "gui", "frames 1");
+        Assert.Equal("1", Text("upperArmScore_SHEET"));
+        Assert.Equal("2", Text("postureA_SHEET"));
+        Assert.Equal("3", Text("RULAScore_Text"));
+
+        // Abduction, midline, neck and trunk twist and side bend, then upright again: each +1 goes.
+        var adds = new[] { ("angleUpperArm_R_F", "60°"), ("angleLowerArm_R_T", "45°"), ("angleHead_T", "5°"), ("angleHead_F", "5°"), ("angleTorso_T", "10°"), ("angleTorso_F", "10°") };
+        Run("menu", "gui");
+        foreach (var (angle, degrees) in adds) Scene.Get<TMPro.TMP_Text>(angle).text = degrees;
+        Type("frames 1");
+        Assert.Equal("4", Text("RULAScore_Text"));
+        foreach (var (angle, _) in adds) Scene.Get<TMPro.TMP_Text>(angle).text = "0°";
+        Type("frames 1");
+        Assert.Equal(new[] { "1", "2", "1", "1" }, new[] { "upperArm_R_RULAscore_Text", "lowerArm_R_RULAscore_Text", "head_RULAscore_Text", "trunk_RULAscore_Text" }.Select(Text));
+        Assert.All(new[] { "S1a_2", "S2a_1", "S9a_1", "S9a_2", "S10a_1", "S10a_2" }, m => Assert.False(Marker(m), m));
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class RuleTests
     [Fact]
     public void TablesReturnZeroOnAZeroScoreAndClampScoresPastTheirRange()
     {
-        // A supported arm can sum to 0; both methods then give 0, as do tables B and C.
+        // A zero score gives 0 in both methods, as do tables B and C.
         Assert.Equal(0, RULA_Frame.TableA(0, 1, 1, 1));
         Assert.Equal(0, RULA_Sequence.TableA(1, 1, 1, 0));
         Assert.Equal(0, RULA_Frame.TableB(1, 0, 2));
@@ -18,7 +18,9 @@ public class RuleTests
         Assert.Equal(RULA_Frame.TableA(6, 3, 4, 2), RULA_Frame.TableA(6, 3, 5, 2));
         Assert.Equal(RULA_Frame.TableA(2, 2, 4, 1), RULA_Sequence.TableA(2, 2, 5, 1));
         Assert.Equal(9, RULA_Sequence.TableA(6, 3, 5, 2));
-        Assert.Equal(2, RULA_Sequence.TableB(6, 6, 2));
+        Assert.Equal(9, RULA_Sequence.TableB(6, 6, 2));
+        // Table B rises with the neck and the trunk, not the legs alone.
+        Assert.Equal(7, RULA_Frame.TableB(4, 4, 2));
         // Scores past the last row (8) and column (7) of table C read them.
         Assert.Equal(7, RULA_Frame.TableC(13, 9));
         Assert.Equal(RULA_Sequence.TableC(8, 2), RULA_Sequence.TableC(11, 2));
