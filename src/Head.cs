@@ -38,7 +38,8 @@ public class Head : MonoBehaviour
 
         // úhly v jednotlivých rovinách
         float angle_sagital_S = Vector3.Angle(-Torzo_BONE.right, headRight);
-        float angle_F         = Vector3.Angle(Torzo_BONE.forward, headForward);
+        // Signed about the body's right side (-right), so a head tipped back reads negative.
+        float angle_F         = Vector3.SignedAngle(Torzo_BONE.forward, headForward, -Torzo_BONE.right);
         float angle_T         = Vector3.Angle(-Torzo_BONE.up, headUp);
 
         // F0 rounds to whole degrees, e.g. 12.6 becomes "13°"; the frontal angle feeds two labels.

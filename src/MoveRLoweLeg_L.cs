@@ -23,6 +23,10 @@ public class MoveRLoweLeg_L : MonoBehaviour
         }
         obj.transform.position = point1.transform.position;
 
+        if (target == null)
+        {
+            return; // Exit if point is not found
+        }
         Vector3 direction = target.transform.position - obj.transform.position;
         // Overlapping joints give a zero vector, so the previous rotation is kept then.
         if (direction != Vector3.zero)

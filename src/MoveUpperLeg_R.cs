@@ -22,6 +22,10 @@ public class MoveUpperLeg_R : MonoBehaviour
         }
         obj.transform.position = point1.transform.position;
 
+        if (target == null)
+        {
+            return; // Exit if point is not found
+        }
         Vector3 direction = target.transform.position - obj.transform.position;
         // The current up is the hint, so roll carries over; a zero vector keeps the old rotation.
         if (direction != Vector3.zero)

@@ -4,7 +4,7 @@ using UnityEngine.Animations.Rigging;
 /// <summary>
 /// Clamps the bend of a two-bone chain after animation has been evaluated. Each limit vector is
 /// read per component: x bounds the angle in degrees between the two segments, y and z bound
-/// further checks.
+/// further checks. A clamp turns its bone by the overshoot about the bend's axis.
 /// </summary>
 public class TwoBoneIKLimit : MonoBehaviour
 {
@@ -42,66 +42,64 @@ public class TwoBoneIKLimit : MonoBehaviour
             // When the two segments are parallel the cross product is zero, so the axis has no
             // direction.
             var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
-            bone1.rotation = Quaternion.AngleAxis(minAngleBone1.x, axisLimit) * (bone1.rotation * Quaternion.Inverse(_twoBoneIK.data.mid.rotation));
+            bone1.rotation = Quaternion.AngleAxis(minAngleBone1.x - angleBetweenPoleBone1, axisLimit) * bone1.rotation;
         }
         else if(angleBetweenPoleBone1 > maxAngleBone1.x)
         {
             var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
-            bone1.rotation = Quaternion.AngleAxis(maxAngleBone1.x, axisLimit) * (bone1.rotation * Quaternion.Inverse(_twoBoneIK.data.mid.rotation));
+            bone1.rotation = Quaternion.AngleAxis(maxAngleBone1.x - angleBetweenPoleBone1, axisLimit) * bone1.rotation;
         }
 
         if(angleBetweenPoleBone2 < minAngleBone2.x)
         {
             var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
-            bone2.rotation = Quaternion.AngleAxis(minAngleBone2.x, axisLimit) * (bone2.rotation * Quaternion.Inverse(_twoBoneIK.data.tip.rotation));
+            bone2.rotation = Quaternion.AngleAxis(minAngleBone2.x - angleBetweenPoleBone2, axisLimit) * bone2.rotation;
         }
         else if( angleBetweenPoleBone2 > maxAngleBone2.x)
         {
             var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
-            bone2.rotation = Quaternion.AngleAxis(maxAngleBone2.x, axisLimit) * (bone2.rotation * Quaternion.Inverse(_twoBoneIK.data.tip.rotation));
+            bone2.rotation = Quaternion.AngleAxis(maxAngleBone2.x - angleBetweenPoleBone2, axisLimit) * bone2.rotation;
         }
 
-        // Tangent grows without bound near 90 degrees, so these vectors can become very large
-        // there and flip sign past it; the y and z checks below compare against this value, not an
-        // angle.
-        Vector3 localRotBone1 = localPoleBone1.normalized * Mathf.Tan(Mathf.Deg2Rad * angleBetweenPoleBone1) * localPoleBone1.magnitude;
-        Vector3 localRotBone2 = localPoleBone2.normalized * Mathf.Tan(Mathf.Deg2Rad * angleBetweenPoleBone2) * localPoleBone2.magnitude;
+        // The bend angle spread over the segment's direction, in degrees like the y and z limits
+        // that the checks below compare it with.
+        Vector3 localRotBone1 = localPoleBone1.normalized * angleBetweenPoleBone1;
+        Vector3 localRotBone2 = localPoleBone2.normalized * angleBetweenPoleBone2;
 
         // Angles and the segment vectors above are measured once, before any rotation in this
         // method, so later checks use the pre-clamp pose.
         if(localRotBone1.x < minAngleBone1.y)
         {
             var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
-            body.rotation = Quaternion.AngleAxis(minAngleBone1.y, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+            body.rotation = Quaternion.AngleAxis(minAngleBone1.y - localRotBone1.x, axisLimit) * body.rotation;
         }
         else if(localRotBone1.x > maxAngleBone1.y)
         {
             var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
-            body.rotation = Quaternion.AngleAxis(maxAngleBone1.y, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+            body.rotation = Quaternion.AngleAxis(maxAngleBone1.y - localRotBone1.x, axisLimit) * body.rotation;
         }
 
         if(localRotBone1.y < minAngleBone1.z)
         {
             var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
-            body.rotation = Quaternion.AngleAxis(minAngleBone1.z, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+            body.rotation = Quaternion.AngleAxis(minAngleBone1.z - localRotBone1.y, axisLimit) * body.rotation;
         }
         else if(localRotBone1.y > maxAngleBone1.z)
         {
             var axisLimit = Vector3.Cross(localPoleBone1, localPoleBone2); 
-            body.rotation = Quaternion.AngleAxis(maxAngleBone1.z, axisLimit) * (body.rotation * Quaternion.Inverse(bone1.rotation));
+            body.rotation = Quaternion.AngleAxis(maxAngleBone1.z - localRotBone1.y, axisLimit) * body.rotation;
         }  
 
-        // This branch rotates bone1, not bone2, and can overwrite the rotation set by the earlier
-        // bone1 clamp.
+        // This branch rotates bone1, not bone2, on top of the earlier bone1 clamp.
         if(localRotBone2.y < minAngleBone2.z)
         {
             var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
-            bone1.rotation = Quaternion.AngleAxis(minAngleBone2.z, axisLimit) * (bone1.rotation * Quaternion.Inverse(bone2.rotation));
+            bone1.rotation = Quaternion.AngleAxis(minAngleBone2.z - localRotBone2.y, axisLimit) * bone1.rotation;
         }
         else if(localRotBone2.y > maxAngleBone2.z)
         {
             var axisLimit = Vector3.Cross(localReverseEndEffectorBone2, _twoBoneIK.data.tip.position - bone2.position); 
-            bone1.rotation = Quaternion.AngleAxis(maxAngleBone2.z, axisLimit) * (bone1.rotation * Quaternion.Inverse(bone2.rotation));
+            bone1.rotation = Quaternion.AngleAxis(maxAngleBone2.z - localRotBone2.y, axisLimit) * bone1.rotation;
         }
 
     }

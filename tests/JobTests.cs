@@ -129,6 +129,11 @@ public class JobTests
         Assert.Equal("0°", Text("angleLowerArm_L_T"));
         Assert.Equal(Color.yellow, Part("RForearm").GetComponent<Renderer>().material.color);
         Assert.Equal(Color.white, Part("LForearm").GetComponent<Renderer>().material.color);
+
+        // The head tipped back past the trunk: the extension reads negative and turns the head red.
+        Run("menu", "load", Recording.Pose(10, ("Head", new Vector3(0, 158, -6))), "frames 1");
+        Assert.InRange(Degrees("angleHead_S"), -40, -25);
+        Assert.Equal(Color.red, Part("Head").GetComponent<Renderer>().material.color);
     }
 
     [Fact]
@@ -306,5 +311,8 @@ public class JobTests
         Run("menu", "load", Recording.Pose(10, ("RHand", new Vector3(21, 135, 5))), "frames 1");
         forearm = Part("RForearm").transform;
         Assert.True(Vector3.Angle(Point("RHand").position - forearm.position, forearm.forward) > 5f);
+        // The forearm is turned out to the limit, not to an unrelated orientation.
+        var tip = Scene.ikLimit.GetComponent<UnityEngine.Animations.Rigging.TwoBoneIKConstraint>().data.tip;
+        Assert.Equal(30f, Vector3.Angle(Part("RUpperArm").transform.position - forearm.position, tip.position - forearm.position), 1);
     }
 }
