@@ -334,9 +334,9 @@ public class RULA_Frame : MonoBehaviour
 
         #region SHEET A TEXTS
 
-        // These recompute the same maxima as the table inputs above. Keep both in step so the
-        // sheet matches the score.
-        upperArmScore_SHEET.text = Math.Max(1, Math.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum())).ToString();
+        // The upper arm shows its table input; the rest recompute the same maxima as the table
+        // inputs above. Keep both in step so the sheet matches the score.
+        upperArmScore_SHEET.text = upperArm_RULAscore.ToString();
         lowerArmScore_SHEET.text = Math.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum()).ToString();
         wristTwistScore_SHEET.text = Math.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum()).ToString();
         wristScore_SHEET.text = Math.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum()).ToString();

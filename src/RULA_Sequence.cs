@@ -293,7 +293,7 @@ public class RULA_Sequence : MonoBehaviour
         int RULAScore = TableC(wristArmScore, neckTrunkLegScore);
         RULAScore_Text.text = RULAScore.ToString();
 
-        upperArmScore_SHEET.text = Mathf.Max(1, Mathf.Max(upperArm_L_RULAscore.Sum(), upperArm_R_RULAscore.Sum())).ToString();
+        upperArmScore_SHEET.text = upperArm_RULAscore.ToString();
         lowerArmScore_SHEET.text = Mathf.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum()).ToString();
         wristTwistScore_SHEET.text = Mathf.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum()).ToString();
         wristScore_SHEET.text = Mathf.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum()).ToString();
