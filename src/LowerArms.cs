@@ -2,12 +2,12 @@ using UnityEngine;
 using TMPro;
 
 // predlaktí
+/// <summary>
+/// Measures elbow bend and forearm direction, shows them, and colours each forearm with its
+/// three icons.
+/// </summary>
 public class LowerArms : MonoBehaviour
 {
-    /// <summary>
-    /// Measures elbow bend and forearm direction, shows them, and colours each forearm with its
-    /// three icons.
-    /// </summary>
     [Header("Bones")]
 
     [SerializeField] private Transform lowerArm_R;

@@ -2,11 +2,11 @@ using UnityEngine;
 using TMPro;
 
 // lýtka
+/// <summary>
+/// Shows the knee angle of each leg as text; nothing is coloured here.
+/// </summary>
 public class LowerLegs : MonoBehaviour
 {
-    /// <summary>
-    /// Shows the knee angle of each leg as text; nothing is coloured here.
-    /// </summary>
     [Header("Bones")]
     [SerializeField] private Transform lowerLeg_R;
     [SerializeField] private Transform lowerLeg_L;

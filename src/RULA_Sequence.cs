@@ -162,12 +162,12 @@ public class RULA_Sequence : MonoBehaviour
 
     /* EDITABLE FIELDS END HERE */
 
-    int[] upperArm_L_RULAscore = new int[5];
     /// <summary>
     /// Each body part keeps five slots that are summed into its score. Slot 0 is the posture band
     /// and later slots are adjustments; for the upper arm, 1 is abduction, 2 is raised shoulder and
     /// 3 is arm supported at -1. For muscle use, force/load and legs only slot 0 is read.
     /// </summary>
+    int[] upperArm_L_RULAscore = new int[5];
     int[] upperArm_R_RULAscore = new int[5];
     int[] lowerArm_L_RULAscore = new int[5];
     int[] lowerArm_R_RULAscore = new int[5];

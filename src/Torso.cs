@@ -2,11 +2,11 @@ using UnityEngine;
 using TMPro;
 
 // torso
+/// <summary>
+/// Measures trunk tilt against the FIGURE transform's axes and colours the torso and its icons.
+/// </summary>
 public class Torso : MonoBehaviour
 {
-    /// <summary>
-    /// Measures trunk tilt against the FIGURE transform's axes and colours the torso and its icons.
-    /// </summary>
     [Header("Bones")]
     [SerializeField] private Transform torzo_BONE;
     [SerializeField] private Transform FIGURE;
