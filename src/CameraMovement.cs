@@ -70,8 +70,8 @@ public class CameraMovement : MonoBehaviour
         // The camera is moved to the target, rotated there, then pushed back along its own forward
         // axis, so it orbits the target at distanceToTarget.
         cam.transform.position = target.transform.position;
-        cam.transform.Rotate(new Vector3(1,0,0), _rotationHorizontal);
-        cam.transform.Rotate(new Vector3(0,1,0), _rotationVertical, Space.World);
+        cam.transform.Rotate(Vector3.right, _rotationHorizontal);
+        cam.transform.Rotate(Vector3.up, _rotationVertical, Space.World);
 
         cam.transform.Translate(new Vector3(0, 0, -this.distanceToTarget));
 

@@ -50,7 +50,7 @@ public class ParseCSV : MonoBehaviour
         ReadPoints();
 
         trackingPointsParent = GameObject.Find("Tracking Points");
-        trackingPointsParent.transform.position = new Vector3(0, 0, 0);
+        trackingPointsParent.transform.position = Vector3.zero;
 
 
         UpdatePointPosition(1);
@@ -162,24 +162,18 @@ public class ParseCSV : MonoBehaviour
 
 
 
-                float xPosition = pointTransform.localPosition.x;
-                float zPosition;
-                float yPosition = pointTransform.localPosition.y;
-
-                zPosition = pointTransform.localPosition.z;
-
                 // Column i+4 sets local X, i+5 local Z, i+6 local Y, each times scale.
-                if (TryParseFloat(values[i + 4], out xPosition))
+                if (TryParseFloat(values[i + 4], out float xPosition))
                 {
                     pointTransform.localPosition = new Vector3(xPosition * scale, pointTransform.localPosition.y, pointTransform.localPosition.z);
                 }
 
-                if (TryParseFloat(values[i + 5], out yPosition))
+                if (TryParseFloat(values[i + 5], out float yPosition))
                 {
                     pointTransform.localPosition = new Vector3(pointTransform.localPosition.x, pointTransform.localPosition.y, yPosition * scale);
                 }
 
-                if (TryParseFloat(values[i + 6], out zPosition))
+                if (TryParseFloat(values[i + 6], out float zPosition))
                 {
                     pointTransform.localPosition = new Vector3(pointTransform.localPosition.x, zPosition * scale, pointTransform.localPosition.z);
                 }
