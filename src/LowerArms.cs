@@ -71,28 +71,28 @@ public class LowerArms : MonoBehaviour
         Debug.DrawLine(lowerArm_R.position, lowerArm_R.position + (transversalLowerArm_R_S * 0.5f), Color.blue);
         Debug.DrawLine(lowerArm_L.position, lowerArm_L.transform.position + (transversalLowerArm_L_S * 0.5f), Color.blue);
 
-        Renderer someRenderer_2 = leftObject.GetComponent<Renderer>();
-        Renderer someRenderer_3 = rightObject.GetComponent<Renderer>();
+        Renderer leftRenderer = leftObject.GetComponent<Renderer>();
+        Renderer rightRenderer = rightObject.GetComponent<Renderer>();
 
         // Left and right are coloured independently; within each side red is checked before
         // yellow, and the first match wins.
         if (angle_L_S >= 100)
         {
-            someRenderer_2.material.color = Color.red;
+            leftRenderer.material.color = Color.red;
             LowerArm_L_F.color = Color.red;
             LowerArm_L_S.color = Color.red;
             LowerArm_L_T.color = Color.red;
         }
         else if (angle_L_S >= 60 || angle_L_T >= 45)
         {
-            someRenderer_2.material.color = Color.yellow;
+            leftRenderer.material.color = Color.yellow;
             LowerArm_L_F.color = Color.yellow;
             LowerArm_L_S.color = Color.yellow;
             LowerArm_L_T.color = Color.yellow;
         }
         else
         {
-            someRenderer_2.material.color = Color.white;
+            leftRenderer.material.color = Color.white;
             LowerArm_L_F.color = Color.white;
             LowerArm_L_S.color = Color.white;
             LowerArm_L_T.color = Color.white;
@@ -100,14 +100,14 @@ public class LowerArms : MonoBehaviour
 
         if (angle_R_S >= 100)
         {
-            someRenderer_3.material.color = Color.red;
+            rightRenderer.material.color = Color.red;
             LowerArm_R_F.color = Color.red;
             LowerArm_R_S.color = Color.red;
             LowerArm_R_T.color = Color.red;
         }
         else if (angle_R_S >= 60 || angle_R_T >= 45)
         {
-            someRenderer_3.material.color = Color.yellow;
+            rightRenderer.material.color = Color.yellow;
             LowerArm_R_F.color = Color.yellow;
             LowerArm_R_S.color = Color.yellow;
             LowerArm_R_T.color = Color.yellow;
@@ -115,7 +115,7 @@ public class LowerArms : MonoBehaviour
         }
         else
         {
-            someRenderer_3.material.color = Color.white;
+            rightRenderer.material.color = Color.white;
             LowerArm_R_F.color = Color.white;
             LowerArm_R_S.color = Color.white;
             LowerArm_R_T.color = Color.white;

@@ -34,7 +34,7 @@ public class Torso : MonoBehaviour
         // Frontal plane (F)
         Vector3 F_P_vector = ProjectVector(-torzo_BONE.forward, FIGURE.forward);
 
-        // Temporal plane (S)
+        // Sagittal plane (S)
         Vector3 S_P_vector = ProjectVector(-torzo_BONE.forward, FIGURE.right);
 
         // Transversal plane
@@ -47,13 +47,13 @@ public class Torso : MonoBehaviour
         float angle_vleva_vpravo_plane_S = Vector3.Angle(S_P_vector, FIGURE.up);
 
         // transversal plane
-        float angle_ZW = Vector3.Angle(T_P_vector, FIGURE.forward);
+        float angle_T = Vector3.Angle(T_P_vector, FIGURE.forward);
 
         angleTorzo_F_T.text = angle_F.ToString("F0") + "°";
         // One sagittal value fills both the left and right labels.
         angleTorzo_S_T_R.text = angle_vleva_vpravo_plane_S.ToString("F0") + "°";
         angleTorzo_S_T_L.text = angle_vleva_vpravo_plane_S.ToString("F0") + "°";
-        angleTorzo_T_T.text = angle_ZW.ToString("F0") + "°";
+        angleTorzo_T_T.text = angle_T.ToString("F0") + "°";
 
         Renderer someRenderer = torzo.GetComponent<Renderer>();
 
@@ -75,7 +75,7 @@ public class Torso : MonoBehaviour
             torso_S_L.color = new Color(1f, 0.25f, 0f); // orange
             torso_T.color = new Color(1f, 0.25f, 0f); // orange
         }
-        else if (angle_vleva_vpravo_plane_S >= 5 || angle_F >= 10 || angle_ZW >= 10)
+        else if (angle_vleva_vpravo_plane_S >= 5 || angle_F >= 10 || angle_T >= 10)
         {
             someRenderer.material.color = Color.yellow;
             torso_F.color = Color.yellow;

@@ -69,35 +69,35 @@ public class UpperArms : MonoBehaviour
         Debug.DrawLine(UpperArm_L_BONE.position, UpperArm_L_BONE.position + (upažování_paže_V_L * 0.5f), Color.blue);
 
         // spousteci podminky 
-        Renderer someRenderer_2 = leftObject.GetComponent<Renderer>();
-        Renderer someRenderer_3 = rightObject.GetComponent<Renderer>();
+        Renderer leftRenderer = leftObject.GetComponent<Renderer>();
+        Renderer rightRenderer = rightObject.GetComponent<Renderer>();
         
         // Order matters: red at 90 degrees, then orange, then yellow at 20; the first true branch
         // sets all three icons and the mesh.
         if (angle_L_S >= 90)
         {
-            someRenderer_2.material.color = Color.red;
+            leftRenderer.material.color = Color.red;
             UpperArm_L_F.color = Color.red;
             UpperArm_L_S.color = Color.red;
             UpperArm_L_T.color = Color.red;
         }
         else if (angle_L_S >= 45 || angle_L_F >= 60)
         {
-            someRenderer_2.material.color = new Color(1f, 0.25f, 0f); // orange
+            leftRenderer.material.color = new Color(1f, 0.25f, 0f); // orange
             UpperArm_L_F.color = new Color(1f, 0.25f, 0f);
             UpperArm_L_S.color = new Color(1f, 0.25f, 0f);
             UpperArm_L_T.color = new Color(1f, 0.25f, 0f);
         }
         else if (angle_L_S >= 20)
         {
-            someRenderer_2.material.color = Color.yellow;
+            leftRenderer.material.color = Color.yellow;
             UpperArm_L_F.color = Color.yellow;
             UpperArm_L_S.color = Color.yellow;
             UpperArm_L_T.color = Color.yellow;
         }
         else
         {
-            someRenderer_2.material.color = Color.white;
+            leftRenderer.material.color = Color.white;
             UpperArm_L_F.color = Color.white;
             UpperArm_L_S.color = Color.white;
             UpperArm_L_T.color = Color.white;
@@ -107,28 +107,28 @@ public class UpperArms : MonoBehaviour
         // The right arm is coloured by the same rules, independently of the left.
         if (angle_R_S >= 90)
         {
-            someRenderer_3.material.color = Color.red;
+            rightRenderer.material.color = Color.red;
             UpperArm_R_F.color = Color.red;
             UpperArm_R_S.color = Color.red;
             UpperArm_R_T.color = Color.red;
         }
         else if (angle_R_S >= 45 || angle_R_F >= 60)
         {
-            someRenderer_3.material.color = new Color(1f, 0.25f, 0f); // orange
+            rightRenderer.material.color = new Color(1f, 0.25f, 0f); // orange
             UpperArm_R_F.color = new Color(1f, 0.25f, 0f);
             UpperArm_R_S.color = new Color(1f, 0.25f, 0f);
             UpperArm_R_T.color = new Color(1f, 0.25f, 0f);
         }
         else if (angle_R_S >= 20)
         {
-            someRenderer_3.material.color = Color.yellow;
+            rightRenderer.material.color = Color.yellow;
             UpperArm_R_F.color = Color.yellow;
             UpperArm_R_S.color = Color.yellow;
             UpperArm_R_T.color = Color.yellow;
         }
         else
         {
-            someRenderer_3.material.color = Color.white;
+            rightRenderer.material.color = Color.white;
             UpperArm_R_F.color = Color.white;
             UpperArm_R_S.color = Color.white;
             UpperArm_R_T.color = Color.white;
