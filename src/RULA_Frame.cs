@@ -334,12 +334,12 @@ public class RULA_Frame : MonoBehaviour
 
         #region SHEET A TEXTS
 
-        // The upper arm shows its table input; the rest recompute the same maxima as the table
-        // inputs above. Keep both in step so the sheet matches the score.
+        // The arm and wrist scores show the table inputs computed above, so the sheet matches the
+        // score.
         upperArmScore_SHEET.text = upperArm_RULAscore.ToString();
-        lowerArmScore_SHEET.text = Math.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum()).ToString();
-        wristTwistScore_SHEET.text = Math.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum()).ToString();
-        wristScore_SHEET.text = Math.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum()).ToString();
+        lowerArmScore_SHEET.text = lowerArm_RULAscore.ToString();
+        wristTwistScore_SHEET.text = wristTwist_RULAscore.ToString();
+        wristScore_SHEET.text = wrist_RULAscore.ToString();
         postureA_SHEET.text = tableA.ToString();
         muscleUseA_SHEET.text = muscleUse_A_RULAscore[0].ToString();
         forceLoadA_SHEET.text = forceLoad_A_RULAscore[0].ToString();

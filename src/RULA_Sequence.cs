@@ -294,9 +294,9 @@ public class RULA_Sequence : MonoBehaviour
         RULAScore_Text.text = RULAScore.ToString();
 
         upperArmScore_SHEET.text = upperArm_RULAscore.ToString();
-        lowerArmScore_SHEET.text = Mathf.Max(lowerArm_L_RULAscore.Sum(), lowerArm_R_RULAscore.Sum()).ToString();
-        wristTwistScore_SHEET.text = Mathf.Max(wristTwist_L_RULAscore.Sum(), wristTwist_R_RULAscore.Sum()).ToString();
-        wristScore_SHEET.text = Mathf.Max(wrist_R_RULAscore.Sum(), wrist_L_RULAscore.Sum()).ToString();
+        lowerArmScore_SHEET.text = lowerArm_RULAscore.ToString();
+        wristTwistScore_SHEET.text = wristTwist_RULAscore.ToString();
+        wristScore_SHEET.text = wrist_RULAscore.ToString();
         postureA_SHEET.text = postureA.ToString();
         muscleUseA_SHEET.text = muscleUse_A_RULAscore[0].ToString();
         forceLoadA_SHEET.text = forceLoad_A_RULAscore[0].ToString();
